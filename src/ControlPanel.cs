@@ -71,9 +71,7 @@ public class ControlPanel : MonoBehaviour
         // Returns only when none of the bits are set; if some are, all given bits are cleared.
         if ((currentState & flag) == 0) return;
 
-        // Works on byte because ~ on the enum widens to int; the mask is narrowed back to the
-        // eight flag bits.
-        State = (PanelLightState)((byte)currentState & (byte)~(byte)flag);
+        State = currentState & ~flag;
     }
 
     #endregion
