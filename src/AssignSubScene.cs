@@ -16,6 +16,6 @@ public class AssignSubScene : MonoBehaviour
         };
         // BlockOnStreamIn makes the load finish streaming before returning; the returned scene
         // entity is not kept, so the scene cannot be unloaded through this class.
-        var sceneEntity = SceneSystem.LoadSceneAsync(World.DefaultGameObjectInjectionWorld.Unmanaged, subSceneToLoad.SceneGUID, loadParameters);
+        SceneSystem.LoadSceneAsync(World.DefaultGameObjectInjectionWorld.Unmanaged, subSceneToLoad.SceneGUID, loadParameters);
     }
 }
