@@ -160,20 +160,20 @@ public class ControlPanel : MonoBehaviour
 
     public void Trigger()
     {
-        var DiagSystem = DialogSystem.instance;
+        var dialogSystem = DialogSystem.instance;
         var flag = PanelLightState.Ready | PanelLightState.Powered;
         //the state has to be ready and powered to trigger
         if (State != flag)
         {
             //if the state isnt powered tell the player
             if (!State.HasFlag(PanelLightState.Powered))
-                DiagSystem.SendDialog("Seems to have no power", Dialog_Type.info);
+                dialogSystem.SendDialog("Seems to have no power", Dialog_Type.info);
             //if the state is marked as offline
             if (State.HasFlag(PanelLightState.Offline))
-                DiagSystem.SendDialog("Seems it is currently disabled", Dialog_Type.warning);
+                dialogSystem.SendDialog("Seems it is currently disabled", Dialog_Type.warning);
             //if the state it inuse
             if (State.HasFlag(PanelLightState.InUse))
-                DiagSystem.SendDialog("Seems it is currently busy", Dialog_Type.error);
+                dialogSystem.SendDialog("Seems it is currently busy", Dialog_Type.error);
             // More than one message can be sent when several blocking states hold together; Ready
             // missing alone sends none.
             return;
