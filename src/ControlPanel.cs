@@ -161,9 +161,8 @@ public class ControlPanel : MonoBehaviour
     public void Trigger()
     {
         var dialogSystem = DialogSystem.instance;
-        var flag = PanelLightState.Ready | PanelLightState.Powered;
         //the state has to be ready and powered to trigger
-        if (State != flag)
+        if (State != (PanelLightState.Ready | PanelLightState.Powered))
         {
             //if the state isnt powered tell the player
             if (!State.HasFlag(PanelLightState.Powered))
