@@ -69,10 +69,7 @@ public class UIPlacementManager : MonoBehaviour
                 tex != null ? new StyleBackground(tex) : StyleKeyword.None;
 
         if (placeTitle != null)
-        {
-            var title = !string.IsNullOrEmpty(item.DisplayName) ? item.DisplayName : item.GetName();
-            placeTitle.text = title;
-        }
+            placeTitle.text = !string.IsNullOrEmpty(item.DisplayName) ? item.DisplayName : item.GetName();
 
         if (startRotate != null)
             startRotate.text = $"Hold {ControlManager.instance.GetBindingInfo("Placement", "StartRotate").bindingDisplay} for rotation control";
