@@ -18,10 +18,7 @@ namespace Unity.Entities
         public Dictionary<Hash128, SceneLoadFlags> LoadedScenes { get; } = new();
     }
 
-    public struct Entity
-    {
-        public int Index;
-    }
+    public struct Entity { }
 
     public readonly record struct Hash128(string Value);
 
@@ -49,7 +46,7 @@ namespace Unity.Scenes
         public static Entity LoadSceneAsync(WorldUnmanaged world, Hash128 sceneGUID, LoadParameters parameters)
         {
             world.LoadedScenes[sceneGUID] = parameters.Flags;
-            return new Entity { Index = world.LoadedScenes.Count };
+            return default;
         }
     }
 }
